@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class CFX_Demo_RandomDirectionTranslate : MonoBehaviour
+{
+    public float speed = 30f;
+    public bool gravity;
+    public Vector3 baseDir = Vector3.zero;
+    public Vector3 axis = Vector3.forward;
+    private Vector3 dir;
+
+    void Start()
+    {
+        // All components are positive before scaling. The default axis keeps only z, plus baseDir.
+        dir = new Vector3(Random.Range(0f, 360f), Random.Range(0f, 360f), Random.Range(0f, 360f)).normalized;
+        dir.Scale(axis);
+        dir += baseDir;
+    }
+    void Update()
+    {
+        transform.Translate(dir * speed * Time.deltaTime);
+        // Gravity is applied as a per-frame displacement in local space, not as acceleration.
+        if (gravity)
+            transform.Translate(Physics.gravity * Time.deltaTime);
+    }
+}
