@@ -32,6 +32,7 @@ public class Enemy : MonoBehaviour
         agent = GetComponent<NavMeshAgent>();
         agent.speed = speed;
         agent.SetDestination(pointToGo.position);
+        currDes = pointToGo.position;
     }
 
     // Update is called once per frame

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 public class PauseManager : MonoBehaviour
 {
     /// <summary>
-    /// Static, so the value survives scene loads; returning to the menu while paused keeps it true.
+    /// Static, so the value survives scene loads; QuitGame clears it before returning to the menu.
     /// </summary>
     public static bool paused;
 
@@ -52,7 +52,9 @@ public class PauseManager : MonoBehaviour
 
     public void QuitGame()
     {
-        // Loads build index 0 without unpausing, so timeScale stays 0 until something resets it.
+        // Unpauses before loading build index 0, so the next level starts running.
+        paused = false;
+        Time.timeScale = 1f;
         SceneManager.LoadScene(0);
     }
 }

@@ -148,11 +148,12 @@ public class PlayerController : MonoBehaviour
         {
             Seed magicObj = hit.collider.GetComponent<Seed>();
 
-            // Aiming at a new seed while one is tinted records the new one's colour without
-            // restoring the old one.
+            // Aiming at a new seed while one is tinted restores the old one's colour first.
             if (magicObj != null && magicObj.gameObject != currentSeed)
             {
                 Debug.Log(hit.collider.name);
+                if (currentSeed != null)
+                    currentSeed.GetComponent<MeshRenderer>().material.color = oldColor;
 
                 // Set current object to highlighted object
                 oldColor = magicObj.GetComponent<MeshRenderer>().material.color;

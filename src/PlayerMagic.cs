@@ -61,6 +61,8 @@ public class PlayerMagic : MonoBehaviour {
             if (seed != null) {
                 // A seed keeps its yellow tint and saved colour while it stays under the aim.
                 if (seed.gameObject != currentSeed) {
+                    if (currentSeed != null)
+                        currentSeed.GetComponent<MeshRenderer>().material.color = oldColor;
                     // Set current object to highlighted object
                     oldColor = seed.GetComponent<MeshRenderer>().material.color;
                     seed.GetComponent<MeshRenderer>().material.color = Color.yellow;

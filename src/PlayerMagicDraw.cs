@@ -183,11 +183,11 @@ public class PlayerMagicDraw : MonoBehaviour
         totalDist = totalDist / size;
         Debug.Log("Avgdist is: " + totalDist);
         
-        // With the defaults 0.3 and 0.6, an average of 0.2 returns -1, 0.45 returns 0 and 0.8
-        // returns 1.
+        // With the defaults 0.3 and 0.6, an average of 0.2 returns 1, 0.45 returns 0 and 0.8
+        // returns -1.
         if(totalDist < failurePercentage)
         {
-            return -1;
+            return 1;
         }
         else if (totalDist < decentPercentage)
         {
@@ -195,7 +195,7 @@ public class PlayerMagicDraw : MonoBehaviour
         }
         else
         {
-            return 1;
+            return -1;
         }
     }
 
@@ -220,6 +220,8 @@ public class PlayerMagicDraw : MonoBehaviour
 
             if (seed != null && seed.gameObject != currentSeed)
             {
+                if (currentSeed != null)
+                    currentSeed.GetComponent<MeshRenderer>().material.color = oldColor;
                 // Reading .material gives this renderer its own material instance. The colour is
                 // saved first so it can be restored.
                 oldColor = seed.GetComponent<MeshRenderer>().material.color;
