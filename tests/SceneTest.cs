@@ -27,4 +27,9 @@ public abstract class SceneTest
         for (int i = 0; i < Math.Round(seconds * 10); i++)
             Host.Frame(0.1f);
     }
+
+    protected static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True(Vector3.Distance(expected, actual) < 0.01f, $"expected {expected}, got {actual}");
+    }
 }
