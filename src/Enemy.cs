@@ -8,7 +8,7 @@ using UnityEngine.AI;
 public class Enemy : MonoBehaviour
 {
     [SerializeField]
-    private float speed;
+    protected float speed;
     [SerializeField]
     private Transform pointToGo;
     [SerializeField]

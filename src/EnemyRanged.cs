@@ -29,7 +29,7 @@ public class EnemyRanged : Enemy
 	protected override void Update()
 	{
 		// Within 15 units the base patrol and chase are skipped. The enemy stops, faces the player
-		// and fires.
+		// and fires. Farther away it gets its speed back.
 		if (Vector3.Distance(transform.position, player.transform.position) <= 15)
 		{
 			Shoot();
@@ -37,7 +37,10 @@ public class EnemyRanged : Enemy
 			agent.speed = 0;
 		}
 		else
+		{
+			agent.speed = speed;
 			base.Update();
+		}
 		
 	}
 

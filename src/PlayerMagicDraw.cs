@@ -65,13 +65,14 @@ public class PlayerMagicDraw : MonoBehaviour
         Transform transformToUse = Camera.main.transform;
         RaycastHit hit;
         // The ray comes from the main camera's centre. Only a Seed on the hit collider starts a
-        // spell, and each press on a seed starts another BeginSpell.
+        // spell, and each press on a seed restarts BeginSpell and its timeout.
         if(Physics.Raycast(transformToUse.position, transformToUse.forward, out hit, mageMaxDistance))
         {
             Seed seed = hit.collider.GetComponent<Seed>();
             if(seed != null)
             {
                 activeSpell = seed.seedType;
+                StopAllCoroutines();
                 StartCoroutine(BeginSpell());
             }
         }

@@ -19,7 +19,7 @@ public class SpellSave : MonoBehaviour {
 
         if(Input.GetMouseButtonUp(0)){ // Like deleting the line
             spellToSave.SetLine(activeLine.GetPoints());
-            Destroy(activeLine);
+            Destroy(activeLine.gameObject);
             activeLine = null;
             Debug.Log("Saved a spell reference");
         }

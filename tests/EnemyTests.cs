@@ -37,7 +37,7 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
-    public void RangedEnemyStopsFacesThePlayerAndFiresOneProjectileACooldown()
+    public void RangedEnemyStopsFacesThePlayerFiresOneProjectileACooldownAndMovesAgainWhenItLeaves()
     {
         var player = Point(15, 0, 0);
         var spot = Point(5, 0, 0);
@@ -65,5 +65,9 @@ public class EnemyTests : SceneTest
         Assert.Equal(2, Projectiles().Length);
         Run(0.6f);
         Assert.DoesNotContain(first, Host.objects);
+
+        player.position = new Vector3(30, 0, 0);
+        Run(0.1f);
+        Assert.Equal(5, enemy.GetComponent<NavMeshAgent>().speed);
     }
 }
