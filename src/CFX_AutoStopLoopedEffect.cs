@@ -4,28 +4,28 @@ using UnityEngine;
 public class CFX_AutoStopLoopedEffect : MonoBehaviour
 {
     public float effectDuration = 2.5f;
-    private float d;
+    private float timeLeft;
 
     void OnEnable()
     {
         // The countdown restarts each time the object is enabled.
-        d = effectDuration;
+        timeLeft = effectDuration;
     }
 
     void Update()
     {
-        if (d > 0)
+        if (timeLeft > 0)
         {
-            d -= Time.deltaTime;
+            timeLeft -= Time.deltaTime;
 
-            // This runs once, because d is now ≤ 0 and the outer check skips later frames.
-            if (d <= 0)
+            // This runs once, because timeLeft is now ≤ 0 and the outer check skips later frames.
+            if (timeLeft <= 0)
             {
                 this.GetComponent<ParticleSystem>().Stop(true);
-                var Comp = this.gameObject.GetComponent<CFX_Demo_Translate>();
-                if (Comp != null)
+                var translate = this.gameObject.GetComponent<CFX_Demo_Translate>();
+                if (translate != null)
                 {
-                    Comp.enabled = false;
+                    translate.enabled = false;
                 }
             }
         }

@@ -25,12 +25,12 @@ public class SpellSave : MonoBehaviour {
         }
 
         if(activeLine != null){
-            var mp = Input.mousePosition;
+            var mousePosition = Input.mousePosition;
             // Depth from the camera to this object, made positive so ScreenToWorldPoint lands on
             // that plane.
             var z = Camera.main.transform.position.z - this.transform.position.z;
-            Vector2 ap = Camera.main.ScreenToWorldPoint(new Vector3(mp.x, mp.y, Mathf.Abs(z)));
-            activeLine.UpdateLine(ap);
+            Vector2 point = Camera.main.ScreenToWorldPoint(new Vector3(mousePosition.x, mousePosition.y, Mathf.Abs(z)));
+            activeLine.UpdateLine(point);
         }  
     }
 }
