@@ -63,7 +63,7 @@ public class PlayerController : MonoBehaviour
 
         // Inputs are raw -1, 0 or 1; normalizing keeps diagonal movement as fast as straight, e.g.
         // (1,1) becomes length 1.
-        Vector3 dir = horizontalInput * transform.right + forwardInput * transform.forward + (new Vector3(0, 0, 0));
+        Vector3 dir = horizontalInput * transform.right + forwardInput * transform.forward;
         direction = dir.normalized;
 
         // Velocity in air

@@ -56,7 +56,7 @@ public class PlayerMovement : MonoBehaviour
         // Clamping first means this frame's force can briefly push speed above maxSpeed.
         rb.velocity = Vector3.ClampMagnitude(rb.velocity, maxSpeed);
 
-        Vector3 dir = horizontalInput * transform.right + forwardInput * transform.forward + (new Vector3(0, 0, 0));
+        Vector3 dir = horizontalInput * transform.right + forwardInput * transform.forward;
         // Normalized so diagonal input moves no faster than a single axis.
         direction = dir.normalized;
 
